@@ -1,0 +1,76 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SJControy : MonoBehaviour
+{
+    public static SJControy nInstace;
+    private void Awake()
+    {
+        nInstace = this;
+    }
+
+    #region 数据管理
+
+    /// <summary>
+    /// Every child path must exist under this transform, or Find returns null.
+    /// </summary>
+    public void InitData()
+    {
+        transform.Find("dicTime").GetComponent<Text>().text = GetDay.GetDicDay();
+
+        int jinduLeve = PlayerPrefs.GetInt("MaxLeve");
+
+
+        // A missing MaxLeve key reads as 0, which is shown as level 1.
+        if(jinduLeve < 1)
+        {
+            jinduLeve = 1;
+        }
+
+        transform.Find("GoLevel/Text").GetComponent<Text>().text = (jinduLeve) + " 关";
+
+
+        // Stars are summed over XX1 to XXMaxLeve; unset levels add 0.
+        int g = 0;
+        for (int i = 1; i < PlayerPrefs.GetInt("MaxLeve")+1; i++)
+        {
+           g = g+ PlayerPrefs.GetInt("XX" + i);
+        }
+
+        transform.Find("MaxLevel/Text").GetComponent<Text>().text = g + " 星";
+
+        int v = PlayerPrefs.GetInt("allTimer");
+        transform.Find("MaxScor/Text").GetComponent<Text>().text = TImeConversion(v);
+        transform.Find("MinLeve/Text").GetComponent<Text>().text = GetDay.GetDicDay();
+        transform.Find("MinScor/Text").GetComponent<Text>().text = GetDay.GetDicDay();
+    }
+
+
+    /// <summary>
+    /// Examples: 125 gives "2 分钟5 秒" and 120 gives "2 分钟". 60 gives "60秒" because only values above
+    /// 60 are split.
+    /// </summary>
+    public string TImeConversion(int nTime)
+    {
+        int g = nTime;
+
+        if (g > 60)
+        {
+            int z = g / 60;
+            int f = g % 60;
+            if(f == 0)
+            {
+                return (g / 60) + " 分钟" ;
+            }
+            return (g / 60) +" 分钟"+ (g- z * 60) + " 秒";
+        }
+        else
+        {
+            return (g) + "秒";
+        }
+    }
+    #endregion
+
+
+
+}
