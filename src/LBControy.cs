@@ -27,8 +27,8 @@ public class LBControy : MonoBehaviour
 
     void Start()
     {
-        showLB(dicPage);
         nLBCount = ReadTxt.nInstace.nLB.Count;
+        showLB(dicPage);
         // Integer division happens before the cast, so Ceil does nothing. Example: 12 items give 2
         // pages, not 3.
         YMNumber.text = " / "+ Mathf.Ceil((float)(nLBCount / nPageCount));
@@ -72,12 +72,12 @@ public class LBControy : MonoBehaviour
 
     public void showLB(int nPage)
     {
-        dicPage = nPage;
         int dicIndex = nPageCount * (nPage - 1);
-        // Page 0 is rejected, but dicPage is already overwritten at this point.
-        if (nPage == 0 || dicIndex > nLBCount)
+        // Page 0 and pages past the list are rejected before dicPage changes.
+        if (nPage == 0 || dicIndex >= nLBCount)
             return;
 
+        dicPage = nPage;
         pageInput.text = dicPage + "";
         for (int i = 0; i < ListPanel.childCount; i++)
         {

@@ -13,8 +13,6 @@ public class LoadAnima : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // Reads the rotation from this object's transform but writes it to loadImg. If loadImg is
-        // not this transform, the angle never accumulates.
-        loadImg.eulerAngles = new Vector3(0, 0, (transform.eulerAngles.z - 2f));
+        loadImg.eulerAngles = new Vector3(0, 0, (loadImg.eulerAngles.z - 2f));
     }
 }
