@@ -187,7 +187,6 @@ public class GameControy : MonoBehaviour
         // nGG maps a 1-based level to a 1-based passage number, so both need a minus one when
         // indexing.
         int nGGTxt = ReadTxt.nInstace.nGG[nLevel - 1];
-        string nTitle = ReadTxt.nInstace.nTitle[nGGTxt-1];
         ShowTextControy.nInstace.ShowText.text = ReadTxt.nInstace.nBody[nGGTxt - 1];
 
     }

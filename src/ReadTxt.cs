@@ -37,16 +37,14 @@ public class ReadTxt : MonoBehaviour
     public void LoadAllTxt(int nIndex)
     {
 
-        string nttt = ConfigData.lbRes + "Title" + nIndex;
-        string Nbddd = ConfigData.lbRes + "Body" + nIndex;
-        TextAsset t = Resources.Load("All/Title"+ nIndex) as TextAsset;
-        TextAsset Nbd = Resources.Load("All/Body" + nIndex) as TextAsset;
+        TextAsset title = Resources.Load("All/Title"+ nIndex) as TextAsset;
+        TextAsset body = Resources.Load("All/Body" + nIndex) as TextAsset;
 
 
-        if (t != null && Nbd !=null)
+        if (title != null && body !=null)
         {
-          nTitle.Add(t.text);
-          nBody.Add(Nbd.text);
+          nTitle.Add(title.text);
+          nBody.Add(body.text);
           LoadAllTxt(nIndex + 1);
         }else
         {       

@@ -57,7 +57,6 @@ public class ShowTextControy : MonoBehaviour
     /// </summary>
     public void ShowTextYB(int nLeve)
     {
-        string t = ReadTxt.nInstace.nTitle[nLeve - 1];
         string body = ReadTxt.nInstace.nBody[nLeve - 1];
         ShowText.GetComponent<Text>().text = body;      
     }
