@@ -113,7 +113,7 @@ public class ShowTextControy : MonoBehaviour
         int newNumber = saveTNumber + nextNumber;
         string m = saveShowPTxt[newNumber].ToString();
 
-        if (compareText(m.ToString()))
+        if (compareText(m))
         { 
         }
         else
