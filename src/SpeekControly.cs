@@ -39,11 +39,8 @@ public class SpeekControly : MonoBehaviour
         {
             return;
         }
-        TimeSpan ts1 = new TimeSpan(currentTime.Ticks);
-        DateTime newTime = System.DateTime.Now;
-        TimeSpan ts2 = new TimeSpan(newTime.Ticks);
-        // Duration() keeps the difference positive whatever the order of subtraction.
-        TimeSpan ts = ts1.Subtract(ts2).Duration();
+        // Duration() keeps the difference positive should the clock go back.
+        TimeSpan ts = (System.DateTime.Now - currentTime).Duration();
         // Only minutes and seconds are kept. Hours and fractions are dropped, so 1h 2m 5.7s gives
         // 125.
         nLYTime = ts.Seconds + ts.Minutes * 60;
