@@ -27,20 +27,20 @@ public class SJControy : MonoBehaviour
             jinduLeve = 1;
         }
 
-        transform.Find("GoLevel/Text").GetComponent<Text>().text = (jinduLeve) + " 关";
+        transform.Find("GoLevel/Text").GetComponent<Text>().text = jinduLeve + " 关";
 
 
         // Stars are summed over XX1 to XXMaxLeve; unset levels add 0.
-        int g = 0;
+        int stars = 0;
         for (int i = 1; i < PlayerPrefs.GetInt("MaxLeve")+1; i++)
         {
-           g = g+ PlayerPrefs.GetInt("XX" + i);
+           stars = stars+ PlayerPrefs.GetInt("XX" + i);
         }
 
-        transform.Find("MaxLevel/Text").GetComponent<Text>().text = g + " 星";
+        transform.Find("MaxLevel/Text").GetComponent<Text>().text = stars + " 星";
 
-        int v = PlayerPrefs.GetInt("allTimer");
-        transform.Find("MaxScor/Text").GetComponent<Text>().text = TImeConversion(v);
+        int allTimer = PlayerPrefs.GetInt("allTimer");
+        transform.Find("MaxScor/Text").GetComponent<Text>().text = TImeConversion(allTimer);
         transform.Find("MinLeve/Text").GetComponent<Text>().text = GetDay.GetDicDay();
         transform.Find("MinScor/Text").GetComponent<Text>().text = GetDay.GetDicDay();
     }
