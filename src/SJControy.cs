@@ -52,21 +52,19 @@ public class SJControy : MonoBehaviour
     /// </summary>
     public string TImeConversion(int nTime)
     {
-        int g = nTime;
-
-        if (g > 60)
+        if (nTime > 60)
         {
-            int z = g / 60;
-            int f = g % 60;
-            if(f == 0)
+            int minutes = nTime / 60;
+            int seconds = nTime % 60;
+            if(seconds == 0)
             {
-                return (g / 60) + " 分钟" ;
+                return minutes + " 分钟" ;
             }
-            return (g / 60) +" 分钟"+ (g- z * 60) + " 秒";
+            return minutes +" 分钟"+ seconds + " 秒";
         }
         else
         {
-            return (g) + "秒";
+            return nTime + "秒";
         }
     }
     #endregion
