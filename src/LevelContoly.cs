@@ -16,8 +16,8 @@ public class LevelContoly : MonoBehaviour {
 
     public void GKCS() {
         // int.Parse throws on empty or non-numeric text, so the field must hold a whole number.
-        int tempValue = int.Parse(nInput.text);
+        int nLeve = int.Parse(nInput.text);
 
-        ShowTextControy.nInstace.ShowTextYB(tempValue);
+        ShowTextControy.nInstace.ShowTextYB(nLeve);
     }
 }
