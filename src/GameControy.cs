@@ -104,9 +104,9 @@ public class GameControy : MonoBehaviour
             else
             {
                 // Example: 3 wrong out of 40 shown characters gives 7.5, displayed as 8%.
-                float a = (float)errNum / ShowTextControy.nInstace.GetSaveShowTxt().Count * 100;
-                Debug.LogError(errNum + "~~~" + ShowTextControy.nInstace.GetSaveShowTxt().Count + "~~~~~" + a);
-                LBPanel.transform.Find("OverText").GetComponent<Text>().text = "错误字数：" + errNum + "; 错误率：" + Mathf.Round(a) + "%";
+                float errRate = (float)errNum / ShowTextControy.nInstace.GetSaveShowTxt().Count * 100;
+                Debug.LogError(errNum + "~~~" + ShowTextControy.nInstace.GetSaveShowTxt().Count + "~~~~~" + errRate);
+                LBPanel.transform.Find("OverText").GetComponent<Text>().text = "错误字数：" + errNum + "; 错误率：" + Mathf.Round(errRate) + "%";
             }
         }
         else if (getXQ > 0)
