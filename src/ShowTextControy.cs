@@ -148,8 +148,7 @@ public class ShowTextControy : MonoBehaviour
             saveTNumber = saveSpeekTxt.ToCharArray().Length - 1;
         }
 
-        char[] arry_s = t.ToCharArray();
-        List<string> showSpeekText = RemoveSymbol(arry_s);
+        List<string> showSpeekText = RemoveSymbol(t.ToCharArray());
         for (int i = 0; i < showSpeekText.Count; i++)
         {
             saveTNumber++;  
