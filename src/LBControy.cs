@@ -29,9 +29,7 @@ public class LBControy : MonoBehaviour
     {
         nLBCount = ReadTxt.nInstace.nLB.Count;
         showLB(dicPage);
-        // Integer division happens before the cast, so Ceil does nothing. Example: 12 items give 2
-        // pages, not 3.
-        YMNumber.text = " / "+ Mathf.Ceil((float)(nLBCount / nPageCount));
+        YMNumber.text = " / "+ Mathf.Ceil((float)nLBCount / nPageCount);
     }
 
     public void Init()
@@ -50,15 +48,17 @@ public class LBControy : MonoBehaviour
     public void NextPage()
     {
         int dicN = dicPage + 1;
-        if (dicN > Mathf.Ceil((float)(nLBCount / nPageCount)))
+        if (dicN > Mathf.Ceil((float)nLBCount / nPageCount))
             return;
         showLB(dicN);
     }
 
     public void PageInput()
     {
-        // int.Parse throws on empty or non-numeric input.
-        showLB(int.Parse(pageInput.text));
+        // Empty or non-numeric input shows no page.
+        int nPage;
+        if (int.TryParse(pageInput.text, out nPage))
+            showLB(nPage);
     }
 
     public void XQClick(GameObject obj)
@@ -73,8 +73,8 @@ public class LBControy : MonoBehaviour
     public void showLB(int nPage)
     {
         int dicIndex = nPageCount * (nPage - 1);
-        // Page 0 and pages past the list are rejected before dicPage changes.
-        if (nPage == 0 || dicIndex >= nLBCount)
+        // Pages below 1 and pages past the list are rejected before dicPage changes.
+        if (nPage < 1 || dicIndex >= nLBCount)
             return;
 
         dicPage = nPage;
@@ -83,8 +83,10 @@ public class LBControy : MonoBehaviour
         {
             Transform TPanel = ListPanel.GetChild(i);
             int dicNumber = dicIndex + i;
-            // Every child slot reads one entry, so a last page with fewer than 5 items indexes
-            // past the end of nLB.
+            // A last page with fewer than 5 items hides the slots past the end of nLB.
+            TPanel.gameObject.SetActive(dicNumber < nLBCount);
+            if (dicNumber >= nLBCount)
+                continue;
             int txtNumber = ReadTxt.nInstace.nLB[dicNumber];
             TPanel.Find("Title").GetComponent<Text>().text = ReadTxt.nInstace.nTitle[txtNumber - 1];
             // Line breaks are stripped so the preview fits on a single row.

@@ -122,17 +122,23 @@ public class JobTests : Play
     public void ListPagesStayWithinTheList()
     {
         Start();
+        ReadTxt.nInstace.nLB.AddRange(new[] { 3, 4 });
         PanelControy.nInstace.LBBtnClick();
         Engine.Run(Engine.step);
-        Assert.Equal(" / 2", Text("LBPanel/YMNumber"));
+        Assert.Equal(" / 3", Text("LBPanel/YMNumber"));
         Assert.Equal(ReadTxt.nInstace.nTitle[4], Text("LBPanel/ListPanel/Row5/Title"));
         LBControy.nInstace.NextPage();
         Assert.Equal("6", Text("LBPanel/ListPanel/Row1/ID"));
         LBControy.nInstace.NextPage();
-        Assert.Equal("6", Text("LBPanel/ListPanel/Row1/ID"));
+        Assert.Equal("4", Text("LBPanel/ListPanel/Row2/ID"));
+        Assert.False(Shown("LBPanel/ListPanel/Row3"));
+        LBControy.nInstace.NextPage();
+        Assert.Equal("3", Text("LBPanel/ListPanel/Row1/ID"));
+        LBControy.nInstace.UPPage();
+        Assert.True(Shown("LBPanel/ListPanel/Row3"));
         LBControy.nInstace.UPPage();
         Assert.Equal("1", Text("LBPanel/ListPanel/Row1/ID"));
-        foreach (string page in new[] { "0", "3" })
+        foreach (string page in new[] { "0", "-1", "4" })
         {
             Find<InputField>("LBPanel/InputField").text = page;
             LBControy.nInstace.PageInput();
