@@ -144,8 +144,13 @@ public class ShowTextControy : MonoBehaviour
         if (saveTNumber == 0)
         {
             // At a fresh start saveSpeekTxt is empty, which gives -1, so the first increment lands
-            // on passage index 0.
-            saveTNumber = saveSpeekTxt.ToCharArray().Length - 1;
+            // on passage index 0. The 21 markup characters of each wrong one are not passage
+            // positions. Punctuation that opens the passage is skipped.
+            saveTNumber = saveSpeekTxt.ToCharArray().Length - 21 * errTxt.Count - 1;
+            if (saveTNumber + 1 < saveShowPTxt.Length)
+            {
+                JudNetTxtCompare(1);
+            }
         }
 
         List<string> showSpeekText = RemoveSymbol(t.ToCharArray());
@@ -214,8 +219,8 @@ public class ShowTextControy : MonoBehaviour
     /// </summary>
     public bool compareText(string s)
     {
-        if (s == "，" || s == "？" || s == "!" || s == "。" || s == "," || s == "?" || s == "!" || s == "." || s == "\n" || s == "\r"
-            || s == " " || s == " " || s == ";" || s == "；" || s == "\"" || s == "、" || s == "”" || s == "“")
+        if (s == "，" || s == "？" || s == "！" || s == "。" || s == "," || s == "?" || s == "!" || s == "." || s == "\n" || s == "\r"
+            || s == " " || s == "　" || s == ";" || s == "；" || s == "\"" || s == "、" || s == "”" || s == "“")
         {
             return false;
         }

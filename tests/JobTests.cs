@@ -23,14 +23,16 @@ public class JobTests : Play
         Assert.Equal(Math.Max(1, maxLeve), PlayerPrefs.GetInt("MaxLeve"));
     }
 
-    [Fact]
-    public void ReadingMarksWrongCharactersAndGoesOnWithTheNextUtterance()
+    [Theory]
+    [InlineData("春天来了小X", "春天来了，小<color='red'>X</color>", "绿了", "绿了。\n")]
+    [InlineData("X", "<color='red'>X</color>", "天来了小草绿了", "天来了，小草绿了。\n")]
+    public void ReadingMarksWrongCharactersAndGoesOnWithTheNextUtterance(string said, string shown, string rest, string restShown)
     {
         Start();
-        Say("春天来了小X");
-        Assert.Equal("春天来了，小<color='red'>X</color>", Text(SpeekText));
-        Say("绿了");
-        Assert.Equal("春天来了，小<color='red'>X</color>绿了。\n", Text(SpeekText));
+        Say(said);
+        Assert.Equal(shown, Text(SpeekText));
+        Say(rest);
+        Assert.Equal(shown + restShown, Text(SpeekText));
         Say("");
         Assert.Equal("未识别到声音", Text("TSPanel/ShowText"));
         Assert.True(Shown("TSPanel"));
@@ -42,7 +44,7 @@ public class JobTests : Play
     public void HomophonesCountAsRight(string said, int errors)
     {
         Start();
-        ShowTextControy.nInstace.ShowText.text = "一二三四五，上山打老虎。";
+        ShowTextControy.nInstace.ShowText.text = "“一二三四五！　上山打老虎。”";
         Say(said);
         Assert.Equal(errors, ShowTextControy.nInstace.GetErrTxt().Count);
     }
