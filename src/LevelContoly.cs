@@ -15,9 +15,9 @@ public class LevelContoly : MonoBehaviour {
     }
 
     public void GKCS() {
-        // int.Parse throws on empty or non-numeric text, so the field must hold a whole number.
-        int nLeve = int.Parse(nInput.text);
-
-        ShowTextControy.nInstace.ShowTextYB(nLeve);
+        // Empty or non-numeric text shows no passage.
+        int nLeve;
+        if (int.TryParse(nInput.text, out nLeve))
+            ShowTextControy.nInstace.ShowTextYB(nLeve);
     }
 }
